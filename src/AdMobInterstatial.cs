@@ -53,6 +53,7 @@ public class AdMobInterstatial : MonoBehaviour
             _interstitial.Destroy();
         }
         _interstitial = new InterstitialAd(_adUnitId);
+        _interstitial.OnAdClosed += HandleAdClosed;
         var request = new AdRequest.Builder()
             .AddTestDevice(string.Empty)
             .Build();

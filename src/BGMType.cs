@@ -1,0 +1,7 @@
+public enum BGMType
+{
+    Normal,
+    Fever,
+    CutIn,
+    Title
+}

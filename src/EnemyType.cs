@@ -1,0 +1,8 @@
+public enum EnemyType
+{
+    Normal,
+    Wing,
+    Helmet,
+    Spike,
+    WingSpike
+}

@@ -1,0 +1,6 @@
+public enum FruitType
+{
+    None,
+    Apple,
+    Pineapple
+}

@@ -1,0 +1,15 @@
+public enum GameState
+{
+    None,
+    Home,
+    GamePrepare,
+    Game,
+    Dead,
+    FeverCutIn,
+    Fever,
+    Continue,
+    Restart,
+    Result,
+    Reset,
+    Retry
+}

@@ -1,0 +1,6 @@
+public interface IControlObserver
+{
+    void LeftButton();
+    void RightButton();
+    void ScreenTap();
+}

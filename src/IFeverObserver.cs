@@ -1,0 +1,7 @@
+public interface IFeverObserver
+{
+    void FeverCutIn();
+    void FeverStart();
+    void FeverHurryUp();
+    void FeverEnd();
+}

@@ -1,0 +1,7 @@
+public enum KillType
+{
+    Jump,
+    Dive,
+    Slash,
+    Fever
+}

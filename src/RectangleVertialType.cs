@@ -1,0 +1,5 @@
+public enum RectangleVertialType
+{
+    Top,
+    Center
+}
