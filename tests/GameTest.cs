@@ -42,6 +42,7 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         for (int i = 0; i < ConstantFields.Length; i++) ConstantFields[i].SetValue(null, constants[i]);
+        if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
         Assert.Equal(0, Engine.ErrorCount);
     }
 

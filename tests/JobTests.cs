@@ -181,6 +181,7 @@ public class JobTests : GameTest
         StartPlaying();
         for (int i = 0; i < 4; i++) Game.KillEnemy(FruitType.Apple);
         DieToResult();
+        Assert.Null(MobileNativeRateUs.Current);
         Assert.NotNull(GameObject.Find("BestScore"));
         Assert.Equal("00004", Text("ResultScoreText"));
         Assert.True(Logged("GA hit: event category=Score action=Character_0 label=4 value=4"));
@@ -197,6 +198,7 @@ public class JobTests : GameTest
         PlayRound();
         Assert.Equal(1, LogCount("interstitial shown"));
         PlayRound();
+        Assert.Null(MobileNativeRateUs.Current);
         PlayRound();
         Assert.NotNull(MobileNativeRateUs.Current);
         Do("answer 1");
@@ -290,6 +292,10 @@ public class JobTests : GameTest
         StartToTitle();
         Do("click CharacterListButton");
         Engine.Step();
+        Do("click CoinButton");
+        Do("click NoButton");
+        Engine.RunSeconds(1.2f);
+        Assert.Null(GameObject.Find("Popup(Clone)"));
         Do("click CoinButton");
         Do("click YesButton");
         Engine.Step();
