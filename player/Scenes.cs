@@ -117,8 +117,8 @@ public static class Scenes
         title._tutorialButton = Button("TutorialButton", title.transform, title.OnClickTutorialButton).gameObject;
         title._rankingButton = Button("RankingButton", title.transform, title.OnClickRankingButton).gameObject;
 
-        var scoreBoard = Board("ScoreBoard", canvas);
-        var highScoreBoard = Board("HighScoreBoard", canvas);
+        var scoreBoard = Board<ScoreBoard>("ScoreBoard", canvas);
+        var highScoreBoard = Board<ScoreBoard>("HighScoreBoard", canvas);
         var combo = Make("ComboCounter", canvas);
         var comboText = Label("ComboText", combo.transform, string.Empty);
 
@@ -130,14 +130,14 @@ public static class Scenes
         var cutIn = Add<FeverCutIn>(Make("FeverCutIn", canvas, false));
 
         var continueView = Add<ContinueView>(Make("ContinueView", canvas, false));
-        Set(continueView, "_coinBoard", Coins("ContinueCoin", continueView.transform));
+        Set(continueView, "_coinBoard", Board<CoinBoard>("ContinueCoin", continueView.transform));
         Button("ContinueRetryButton", continueView.transform, continueView.OnClickRetryButton);
         Button("ContinueResultButton", continueView.transform, continueView.OnClickResultButton);
 
         var resultView = Add<ResultView>(Make("ResultView", canvas, false));
-        Set(resultView, "_scoreBoard", Board("ResultScore", resultView.transform));
+        Set(resultView, "_scoreBoard", Board<ScoreBoard>("ResultScore", resultView.transform));
         Set(resultView, "_bestScoreImage", Add<Image>(Make("BestScore", resultView.transform)).gameObject);
-        Set(resultView, "_coinBoard", Coins("ResultCoin", resultView.transform));
+        Set(resultView, "_coinBoard", Board<CoinBoard>("ResultCoin", resultView.transform));
         Button("TwitterButton", resultView.transform, resultView.OnClickTwitterButton);
         Button("FacebookButton", resultView.transform, resultView.OnClickFacebookButton);
         Button("ReviewButton", resultView.transform, resultView.OnClickReviewButton);
@@ -153,7 +153,7 @@ public static class Scenes
 
         var list = Add<CharacterListView>(Make("CharacterListView", canvas, false));
         Set(list, "_grid", Make("Grid", list.transform).transform);
-        Set(list, "_coinNumber", Coins("ListCoin", list.transform));
+        Set(list, "_coinNumber", Board<CoinBoard>("ListCoin", list.transform));
         Set(list, "_coinButton", Button("CoinButton", list.transform, list.OnClickCoinButton));
         Set(list, "_rewardButton", Button("RewardButton", list.transform, list.OnClickCoinButton));
         Button("ReturnButton", list.transform, list.OnClickReturnButton);
@@ -310,17 +310,11 @@ public static class Scenes
         return label;
     }
 
-    static ScoreBoard Board(string name, Transform parent)
+    /// <summary>A score or coin board with its text.</summary>
+    static T Board<T>(string name, Transform parent) where T : Component
     {
-        var board = Add<ScoreBoard>(Make(name, parent));
-        Set(board, "_scoreText", Label(name + "Text", board.transform, string.Empty));
-        return board;
-    }
-
-    static CoinBoard Coins(string name, Transform parent)
-    {
-        var board = Add<CoinBoard>(Make(name, parent));
-        Set(board, "coinText", Label(name + "Text", board.transform, string.Empty));
+        var board = Add<T>(Make(name, parent));
+        Set(board, typeof(T) == typeof(ScoreBoard) ? "_scoreText" : "coinText", Label(name + "Text", board.transform, string.Empty));
         return board;
     }
 
