@@ -23,14 +23,12 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        AdSize(string name, int width, int height) { Name = name; Width = width; Height = height; }
+        AdSize(string name) { Name = name; }
 
-        public static readonly AdSize Banner = new AdSize("Banner", 320, 50);
-        public static readonly AdSize MediumRectangle = new AdSize("MediumRectangle", 300, 250);
+        public static readonly AdSize Banner = new AdSize("Banner");
+        public static readonly AdSize MediumRectangle = new AdSize("MediumRectangle");
 
         public string Name { get; private set; }
-        public int Width { get; private set; }
-        public int Height { get; private set; }
     }
 
     public class AdRequest

@@ -3,11 +3,8 @@
 // and audio only logs what it would play.
 namespace UnityEngine
 {
-    public class Sprite : Object
-    {
-        /// <summary>Every placeholder sprite is one unit square.</summary>
-        public Vector2 size { get { return new Vector2(1f, 1f); } }
-    }
+    /// <summary>Every placeholder sprite is one unit square.</summary>
+    public class Sprite : Object { }
 
     public class RuntimeAnimatorController : Object { }
 
@@ -69,11 +66,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public int emitted { get; private set; }
-
         public void Emit(int count)
         {
-            emitted += count;
             Debug.Log("Particles " + name + " emit " + count + " at " + transform.position);
         }
     }

@@ -115,7 +115,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
                 try
@@ -154,7 +153,6 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return fetch.IsCompleted; } }
         public string error { get; private set; }
         public string text { get { return isDone ? body : string.Empty; } }

@@ -148,7 +148,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
@@ -206,10 +205,6 @@ namespace UnityEngine
             set { SetParent(value); }
         }
 
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index) { return children[index]; }
-
         public void SetParent(Transform p) { SetParent(p, true); }
 
         public void SetParent(Transform p, bool worldPositionStays)
@@ -225,8 +220,6 @@ namespace UnityEngine
         {
             return children.FirstOrDefault(c => !c.destroyed && c.gameObject.name == childName);
         }
-
-        public Transform Find(string childName) { return FindChild(childName); }
     }
 
     public class RectTransform : Transform { }
