@@ -15,6 +15,7 @@ namespace UnityEngine
     {
         public const float FrameTime = 1f / 60f;
 
+        /// <summary>Every object, in creation order: Register appends and nothing reorders.</summary>
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly Dictionary<string, object> resources = new Dictionary<string, object>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -246,7 +247,7 @@ namespace UnityEngine
 
         static List<MonoBehaviour> LiveBehaviours(bool enabledOnly = true)
         {
-            return objects.Where(g => g.activeInHierarchy).OrderBy(g => g.order)
+            return objects.Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.components.OfType<MonoBehaviour>())
                 .Where(b => b.awoken && (b.enabled || !enabledOnly) && !b.destroyed).ToList();
         }
@@ -501,7 +502,7 @@ namespace UnityEngine
                 rb.transform.position += (Vector3)(rb.velocity * Time.deltaTime);
             }
 
-            var colliders = objects.Where(g => g.activeInHierarchy).OrderBy(g => g.order)
+            var colliders = objects.Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.components.OfType<BoxCollider2D>()).Where(c => c.enabled).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             var enters = new List<(Collider2D, Collider2D)>();
