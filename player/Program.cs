@@ -6,7 +6,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The host: loads SplashScene, then reads one command a line and runs one frame after each.
-/// The optional argument is the address of the ad settings (file:// or http://).
+/// The optional argument is the address of the ad settings (file:// or http://); the player options
+/// -screen-width W and -screen-height H set the screen (640x1136 without them).
 /// </summary>
 public static class Program
 {
@@ -14,7 +15,15 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        Scenes.AdSettingsUrl = args.Length > 0 ? args[0] : null;
+        int width = Screen.width, height = Screen.height;
+        Scenes.AdSettingsUrl = null;
+        for (var i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "-screen-width" && i + 1 < args.Length) width = int.Parse(args[++i]);
+            else if (args[i] == "-screen-height" && i + 1 < args.Length) height = int.Parse(args[++i]);
+            else Scenes.AdSettingsUrl = args[i];
+        }
+        Screen.SetResolution(width, height, true);
         Engine.Reset(Application.persistentDataPath);
         Scenes.Register();
         UnityEngine.SceneManagement.SceneManager.LoadScene("SplashScene");
