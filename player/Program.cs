@@ -16,7 +16,6 @@ public static class Program
     public static int Main(string[] args)
     {
         int width = Screen.width, height = Screen.height;
-        Scenes.AdSettingsUrl = null;
         for (var i = 0; i < args.Length; i++)
         {
             if (args[i] == "-screen-width" && i + 1 < args.Length) width = int.Parse(args[++i]);
