@@ -352,7 +352,12 @@ Debug.Log(NetworkManager.instance.AdData.rect_adgen + ", " + NetworkManager.inst
             Debug.Log("InterstitialAdDidFailWithError " + error);
             isFacebookInterstitialLoaded = false;
         };
-        interstitialAd.InterstitialAdDidClose = () => { InitializeFacebookInterstitial(); };
+        interstitialAd.InterstitialAdDidClose = () =>
+        {
+            isFacebookInterstitialLoaded = false;
+            interstitialAd.Dispose();
+            InitializeFacebookInterstitial();
+        };
 
         interstitialAd.LoadAd();
     }
@@ -652,17 +657,15 @@ Debug.Log(NetworkManager.instance.AdData.rect_adgen + ", " + NetworkManager.inst
         Debug.Log("ApplovinEvent : "+ev);
 		//広告の動画が終わって「HIDDENREWARDED」が来たらリワード処理
 		if(ev.Contains("HIDDENREWARDED")){            
-			// Reward and reload happen only if VIDEOSTOPPED arrived first; the flag is cleared
-			// either way for the next showing.
+			// The reward is given only if VIDEOSTOPPED arrived first; the next ad is loaded and the
+			// flag cleared either way for the next showing.
 			if(isEndVideo){
 				PB_GameController.instance.MovieAdSuccess();
-                AppLovin.LoadRewardedInterstitial();
             }
+            AppLovin.LoadRewardedInterstitial();
             isEndVideo = false;
         }else if (ev.Contains("LOADEDREWARDED")){
-            // A load event also reports failure to the game controller, in the same way as a
-            // failed load.
-            PB_GameController.instance.MovieAdFailure();
+            // A loaded ad is no failure: nothing to report.
         // イベントが失敗したとき
         }else if (ev.Contains("LOADREWARDEDFAILED")){
             PB_GameController.instance.MovieAdFailure();

@@ -6,7 +6,7 @@ using GoogleMobileAds.Common;
 using GoogleMobileAds.Api;
 
 /// <summary>
-/// Wraps a Google Mobile Ads interstitial; a new request is made right after each Show.
+/// Wraps a Google Mobile Ads interstitial; a new request is made once the shown one is closed.
 /// </summary>
 public class AdMobInterstatial : MonoBehaviour
 {
@@ -40,8 +40,6 @@ public class AdMobInterstatial : MonoBehaviour
 	public void Show ()
 	{
 		_interstitial.Show ();	
-		// The next ad is requested immediately, while the shown one may still be on screen.
-		RequestInterstitial ();
 	}
 
 	public void RequestInterstitial (  )
@@ -64,5 +62,6 @@ public class AdMobInterstatial : MonoBehaviour
 	private void HandleAdClosed(object sender, EventArgs e)
 	{
 		is_close_interstitial = true;
+		RequestInterstitial ();
 	}	
 }

@@ -73,7 +73,7 @@ public class BackgroundView : BehaviourFeverObserver {
         UpdateBg();
     }
 
-    public virtual void FeverHurryUp() {
+    public override void FeverHurryUp() {
         _isHurryUp = true;
         // Hurry-up starts on the normal phase, so the first flip in Update shows the fever sprite.
         _isNormalChange = true;

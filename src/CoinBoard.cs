@@ -40,6 +40,9 @@ public class CoinBoard : MonoBehaviour {
         float currentCoin = before;
 
         if (getCoin == 0) {
+            // The handle is set once StartCoroutine returns, so it is cleared a frame later.
+            yield return 0;
+            _corutine = null;
             yield break;
         }
 
@@ -60,7 +63,7 @@ public class CoinBoard : MonoBehaviour {
             coinText.text = currentCoinInt.ToString();
             currentFrame++;
 
-            if ((Mathf.Abs(getCoin) > 20 && currentFrame % 3 == 0) || (beforeCoinInt != currentCoinInt && Mathf.Abs(getCoin) < 20)) {
+            if ((Mathf.Abs(getCoin) > 20 && currentFrame % 3 == 0) || (beforeCoinInt != currentCoinInt && Mathf.Abs(getCoin) <= 20)) {
                 SoundController.instance.Play(ResourceUtils.GetSE(SEType.CoinRoll), 1f, 1f);
             }
 

@@ -30,6 +30,10 @@ public class GAManager : MonoBehaviour {
         }
 
         instance = this;
+        // A GAManager made by the Instance getter has no tracker set, so it adds its own.
+        if (googleAnalytics == null) {
+            googleAnalytics = gameObject.AddComponent<GoogleAnalyticsV4>();
+        }
         googleAnalytics.bundleVersion = Application.version;
     }
 

@@ -210,15 +210,20 @@ public class PB_GameController : BehaviourControlObserver
 
     void Update()
     {
-        // Queued ad callbacks run in the order they were added. The list is cleared only after
-        // every action has run.
+        // Queued ad callbacks run in the order they were added. They are taken out under the lock,
+        // so one that another thread adds meanwhile waits for the next frame.
         if (_queueOnMainThread.Count > 0)
         {
-            foreach (var action in _queueOnMainThread)
+            Action[] actions;
+            lock (_queueOnMainThread)
+            {
+                actions = _queueOnMainThread.ToArray();
+                _queueOnMainThread.Clear();
+            }
+            foreach (var action in actions)
             {
                 action();
             }
-            _queueOnMainThread.Clear();
         }
 
         // Death resolves only after every remaining enemy has left. A round gets one continue, so
@@ -646,6 +651,7 @@ public class PB_GameController : BehaviourControlObserver
     public void MovieAdSuccess()
     {
         // スレッドにまたがってはUnityのAPIが利用できません
+        lock (_queueOnMainThread)
         _queueOnMainThread.Add(()=>{
             switch (_state)
             {
@@ -672,6 +678,7 @@ public class PB_GameController : BehaviourControlObserver
 
     public void MovieAdFailure()
     {
+        lock (_queueOnMainThread)
         _queueOnMainThread.Add(()=>{
             PopupManager.Instance.OnError();
         });

@@ -105,6 +105,8 @@ public class RemoteAdPercentageSelector : MonoBehaviour, IRemoteAdPercentageChec
 
     public void OpenFallBackURL()
     {
-        Current.OpenFallBackURL();
+        if(Current != null){
+            Current.OpenFallBackURL();
+        }
     }
 }

@@ -40,15 +40,17 @@ public class SNSController : MonoBehaviour
 
     /// <summary>
     /// The frames yielded between capture, writing and posting spread the work across frames. The
-    /// capture happens in the same frame the coroutine starts.
+    /// capture happens at the end of the frame the coroutine starts in, once the screen is drawn.
     /// </summary>
     IEnumerator SaveTexture(SendType type)
     {
+        yield return new WaitForEndOfFrame();
         Texture2D tex = CaptureScreenshot();
         string imagePath = Application.persistentDataPath + "/image.png";
         yield return null;
 
         byte[] bytes = tex.EncodeToPNG();
+        Destroy(tex);
         // Each share overwrites the same image.png in persistent data.
         System.IO.File.WriteAllBytes(imagePath, bytes);
         yield return null;

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -293,6 +295,10 @@ public class JobTests : GameTest
         Do("click CharacterListButton");
         Engine.Step();
         Do("click CoinButton");
+        var adController = GameObject.Find("AdController");
+        adController.SendMessage("onAppLovinEventReceived", "LOADEDREWARDED");
+        Engine.Step();
+        Assert.Equal("UI_AdTitle01_en", Sprite("PopupTitle"));
         Do("click NoButton");
         Engine.RunSeconds(1.2f);
         Assert.Null(GameObject.Find("Popup(Clone)"));
@@ -305,6 +311,20 @@ public class JobTests : GameTest
         Assert.False(GameObject.Find("CoinButton").GetComponent<Button>().interactable);
         Engine.RunSeconds(1.2f);
         Assert.Null(GameObject.Find("Popup(Clone)"));
+
+        // A video closed before it stopped pays nothing, but the next one is loaded.
+        typeof(AppLovin).GetField("ready", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        adController.SendMessage("onAppLovinEventReceived", "HIDDENREWARDED");
+        Engine.Step();
+        Assert.True(AppLovin.IsIncentInterstitialReady());
+        Assert.Equal(500, Game.coin);
+
+        // Rewards that an ad thread reports while frames run are each paid once.
+        var adThread = new Thread(() => { for (int i = 0; i < 200; i++) { Game.MovieAdSuccess(); Thread.Sleep(0); } });
+        adThread.Start();
+        while (adThread.IsAlive) Engine.Step();
+        Engine.Step();
+        Assert.Equal(500 + 200 * 500, Game.coin);
     }
 
     [Fact]
@@ -343,6 +363,8 @@ public class JobTests : GameTest
     [Fact]
     public void AnalyticsAndSessions_LogScreensAndFollowTheAppInAndOut()
     {
+        GAManager.Instance.LogScreen("Title");
+        Assert.True(Logged("GA hit: screen Title"));
         StartToTitle();
         Assert.True(Logged("GA hit: screen Splash"));
         Assert.Equal(1, LogCount("Adbrix session started"));

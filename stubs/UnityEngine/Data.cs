@@ -179,9 +179,11 @@ namespace UnityEngine
         public int width { get; private set; }
         public int height { get; private set; }
 
-        /// <summary>The screen is blank: nothing is drawn, so the pixels read are black.</summary>
+        /// <summary>The screen is blank: nothing is drawn, so the pixels read are black. As in Unity,
+        /// reading the screen before the frame is drawn is an error.</summary>
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
         {
+            if (!Engine.drawn) Engine.Error("ReadPixels read the screen outside the drawn frame");
             Array.Clear(pixels, 0, pixels.Length);
         }
 

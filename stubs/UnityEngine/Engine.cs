@@ -27,6 +27,8 @@ namespace UnityEngine
         static string pendingScene;
         static bool loading;
         static int counter;
+        /// <summary>True while the frame is drawn: the end of frame, where the screen can be read.</summary>
+        internal static bool drawn;
 
         public static int ErrorCount { get; private set; }
         public static int FrameCount { get; private set; }
@@ -281,7 +283,9 @@ namespace UnityEngine
             {
                 if (b.started && Live(b)) Call(b, "LateUpdate");
             }
+            drawn = true;
             RunCoroutines(true);
+            drawn = false;
 
             while (destroyQueue.Count > 0)
             {
