@@ -48,7 +48,7 @@ public class CharacterListView : MonoBehaviour {
 
     private void Start() {
         // Six icons, one per entry of the per-character tables in Constants and FilePath.
-        for (var i = 0; i < 6; i++){
+        for (var i = 0; i < Constants.TOTAL_CHARACTERS_COUNT; i++){
             var icon = Instantiate(_characterIconPrefab, _grid.position, Quaternion.identity);
             icon.transform.SetParent(_grid, false);
             var index = icon.GetComponent<CharacterIcon>();

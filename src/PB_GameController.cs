@@ -597,7 +597,7 @@ public class PB_GameController : BehaviourControlObserver
         if ((_beginKilledFruitType == FruitType.Apple && fruitType == FruitType.Pineapple) ||
             (_beginKilledFruitType == FruitType.Pineapple && fruitType == FruitType.Apple))
         {
-            feverGaugeCount = 2;
+            feverGaugeCount = Constants.PPAP_ADD_COUNT;
             _beginKilledFruitType = FruitType.None;
         }
         else
@@ -637,7 +637,7 @@ public class PB_GameController : BehaviourControlObserver
         _enemyCounter++;
         // The background changes once per round, when the kill counter reaches exactly 100.
         // GameReset sets the counter back to 0.
-        if (_enemyCounter == 100)
+        if (_enemyCounter == Constants.NEXT_BG_COUNT)
         {
             _background.ChangeBg();
         }
@@ -661,7 +661,7 @@ public class PB_GameController : BehaviourControlObserver
                         _titleView.HideReward();
                         ShowCharacterList();
                     }
-                    AddCoin(500);
+                    AddCoin(Constants.REWARD_COIN);
                     PlayerData.SaveLastViewMovieTime(DateTime.Now);
                     PopupManager.Instance.PopupClose();
                     _characterList.UpdateView();

@@ -39,7 +39,7 @@ public class PC_Fever : MonoBehaviour
 	public void AddCount(int count)
 	{
 		// 既にMAXだったら加算しない
-		if (_count >= 30) {
+		if (_count >= Constants.MAX_GAUGE_COUNT) {
 			// Once full, further points are ignored, so the cut-in starts only once per fill until
 			// ResetCount.
 			return;
@@ -47,10 +47,10 @@ public class PC_Fever : MonoBehaviour
 	
 		_count += count;
 		// For example, 15 points gives a fill of 15/30 = 0.5.
-		_feverGauge.fillAmount = _count / 30f;
+		_feverGauge.fillAmount = (float)_count / Constants.MAX_GAUGE_COUNT;
 
 		// MAXになったか？
-		if (_count >= 30) {
+		if (_count >= Constants.MAX_GAUGE_COUNT) {
 			StartCoroutine(FeverCutIn());
 		}
 	}
