@@ -64,7 +64,7 @@ public class CoinBoard : MonoBehaviour {
             currentFrame++;
 
             if ((Mathf.Abs(getCoin) > 20 && currentFrame % 3 == 0) || (beforeCoinInt != currentCoinInt && Mathf.Abs(getCoin) <= 20)) {
-                SoundController.instance.Play(ResourceUtils.GetSE(SEType.CoinRoll), 1f, 1f);
+                SoundController.instance.Play(ResourceUtils.GetSE(SEType.CoinRoll), Constants.DEFAULT_VOLUME, 1f);
             }
 
             beforeCoinInt = currentCoinInt;

@@ -366,7 +366,7 @@ public class PB_GameController : BehaviourControlObserver
         _slideBonus.gameObject.SetActive(false);
         _pauseButton.SetActive(false);
 
-        SoundController.instance.PlayMusic(ResourceUtils.GetBGM(BGMType.Title), 0.75f, 1f);
+        SoundController.instance.PlayMusic(ResourceUtils.GetBGM(BGMType.Title), Constants.DEFAULT_BGM_VOLUME, 1f);
 
         GameReset();
     }
@@ -405,7 +405,7 @@ public class PB_GameController : BehaviourControlObserver
             case GameState.Home:
                 _titleView.Show();
 
-                SoundController.instance.PlayVoice(ResourceUtils.GetVoice(VoiceType.HomeStart), 1f, 1f);
+                SoundController.instance.PlayVoice(ResourceUtils.GetVoice(VoiceType.HomeStart), Constants.DEFAULT_VOLUME, 1f);
                 if (!PlayerData.LoadHasTutorialFinished())
                 {
        
@@ -428,13 +428,13 @@ public class PB_GameController : BehaviourControlObserver
                 Invoke("DelayedStartGame", 0.2f);
                 break;
             case GameState.Game:
-                SoundController.instance.PlayMusic(ResourceUtils.GetBGM(BGMType.Normal), 0.75f, 1f);
+                SoundController.instance.PlayMusic(ResourceUtils.GetBGM(BGMType.Normal), Constants.DEFAULT_BGM_VOLUME, 1f);
                 _player.Run();
                 _pauseButton.SetActive(true);
                 break;
             case GameState.Dead:
 
-                SoundController.instance.PlayVoice(ResourceUtils.GetVoice(VoiceType.Dead), 1f, 1f);
+                SoundController.instance.PlayVoice(ResourceUtils.GetVoice(VoiceType.Dead), Constants.DEFAULT_VOLUME, 1f);
                 SoundController.instance.StopMusic(false);
                 PB_Controller.instance.DisableController();
                 _pauseButton.SetActive(false);
@@ -442,7 +442,7 @@ public class PB_GameController : BehaviourControlObserver
             case GameState.FeverCutIn:
                 SoundController.instance.StopMusic(false);
 
-                SoundController.instance.Play(ResourceUtils.GetBGM(BGMType.CutIn), 0.75f, 1f);
+                SoundController.instance.Play(ResourceUtils.GetBGM(BGMType.CutIn), Constants.DEFAULT_BGM_VOLUME, 1f);
                 FeverSubject.Instance.FeverCutIn();
                 _cutin.Play();
 
@@ -450,7 +450,7 @@ public class PB_GameController : BehaviourControlObserver
                 break;
             case GameState.Fever:
                 _feverTime = 0;
-                SoundController.instance.PlayMusic(ResourceUtils.GetBGM(BGMType.Fever), 1f, 1f, false);
+                SoundController.instance.PlayMusic(ResourceUtils.GetBGM(BGMType.Fever), Constants.FEVER_BGM_VOLUME, 1f, false);
 
                 
                 FeverSubject.Instance.FeverStart();
@@ -477,7 +477,7 @@ public class PB_GameController : BehaviourControlObserver
                 SoundController.instance.PlayVoice(ResourceUtils.GetVoice(VoiceType.Resut), 0.75f, 1f);
                 if (_newRecordAchieved)
                 {
-                    SoundController.instance.Play(ResourceUtils.GetSE(SEType.ResultNewRecord), 1f, 1f);
+                    SoundController.instance.Play(ResourceUtils.GetSE(SEType.ResultNewRecord), Constants.DEFAULT_VOLUME, 1f);
                 }
                 _resultView.ShowResult();
                 _resultEnemy.SetActive(true);
@@ -526,7 +526,7 @@ public class PB_GameController : BehaviourControlObserver
         _isHurryUp = true;
 
         FeverSubject.Instance.FeverHurryUp();
-        SoundController.instance.Play(ResourceUtils.GetSE(SEType.FeverHurryUp), 1f, 1f);
+        SoundController.instance.Play(ResourceUtils.GetSE(SEType.FeverHurryUp), Constants.DEFAULT_VOLUME, 1f);
     }
 
     public void FeverEnd()
@@ -546,7 +546,7 @@ public class PB_GameController : BehaviourControlObserver
             // the score rises past it.
             if (!_newRecordAchieved)
             {
-                SoundController.instance.PlayVoice(ResourceUtils.GetVoice(VoiceType.NewRecord), 1f, 1f);
+                SoundController.instance.PlayVoice(ResourceUtils.GetVoice(VoiceType.NewRecord), Constants.DEFAULT_VOLUME, 1f);
                 _newRecordAchieved = true;
             }
             _highScore = _score;

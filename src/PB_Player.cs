@@ -153,7 +153,7 @@ public class PB_Player : BehaviourFeverObserver, IControlObserver {
 		// fever slashes are unlimited.
 		this._canSwing = _isFever ? true : false;
 		this._anim.Play ("Slash"); //アニメーション再生
-		SoundController.instance.Play(ResourceUtils.GetSE(SEType.Attack), 1f, UnityEngine.Random.Range(1f, 0.75f));
+		SoundController.instance.Play(ResourceUtils.GetSE(SEType.Attack), Constants.DEFAULT_VOLUME, UnityEngine.Random.Range(1f, 0.75f));
 		this._slashResetCoroutine = StartCoroutine(SlashToResetAnimation());
 	}
 
@@ -227,7 +227,7 @@ public class PB_Player : BehaviourFeverObserver, IControlObserver {
 		// in the air dives.
 		if(!this._jumping || !dive) { //ジャンプしている状態なら、再度ジャンプ操作は発生しない
 			if(!bounce) {
-				SoundController.instance.Play(ResourceUtils.GetSE(SEType.Jump), 1f, UnityEngine.Random.Range(1f, 0.75f));
+				SoundController.instance.Play(ResourceUtils.GetSE(SEType.Jump), Constants.DEFAULT_VOLUME, UnityEngine.Random.Range(1f, 0.75f));
 			}
 			if(!slash) {
 				this._anim.Play ("Jump"); //アニメーション再生
@@ -278,7 +278,7 @@ public class PB_Player : BehaviourFeverObserver, IControlObserver {
 					// 滑空中であればヘルメットを割る
 					if(!_diving) {
 						Jump (Constants.TRAMPLING_JUMP, true, true, false);
-						SoundController.instance.Play(ResourceUtils.GetSE(SEType.HelmetJump), 1f, UnityEngine.Random.Range(1f, 0.75f));
+						SoundController.instance.Play(ResourceUtils.GetSE(SEType.HelmetJump), Constants.DEFAULT_VOLUME, UnityEngine.Random.Range(1f, 0.75f));
 					} else {
 						// This must run before the type becomes Normal, or no helmet effect is
 						// chosen.
@@ -288,7 +288,7 @@ public class PB_Player : BehaviourFeverObserver, IControlObserver {
 						Jump (Constants.TRAMPLING_JUMP, true, true, false);
 						enemy._anim.Play("Stunned");
 						_cam.Shake(0.25f);
-						SoundController.instance.Play(ResourceUtils.GetSE(SEType.HelmetJump), 1f, UnityEngine.Random.Range(1f, 1.25f));
+						SoundController.instance.Play(ResourceUtils.GetSE(SEType.HelmetJump), Constants.DEFAULT_VOLUME, UnityEngine.Random.Range(1f, 1.25f));
 					}
 					// Jump does not clear _diving, so it is cleared here. Otherwise the next
 					// ground contact would count as a failed dive and stun.
@@ -397,11 +397,11 @@ public class PB_Player : BehaviourFeverObserver, IControlObserver {
 				
 				// 画面がぶれる
 				_cam.Shake(0.5f);		
-				SoundController.instance.Play(ResourceUtils.GetSE(SEType.DiveFailure), 1f, UnityEngine.Random.Range(1f, 0.75f));
+				SoundController.instance.Play(ResourceUtils.GetSE(SEType.DiveFailure), Constants.DEFAULT_VOLUME, UnityEngine.Random.Range(1f, 0.75f));
 			} else {
 				//地面た着陸アニメーションへ変更
 				this._anim.Play("Run");
-				SoundController.instance.Play(ResourceUtils.GetSE(SEType.Landing), 1f, UnityEngine.Random.Range(1f, 0.75f));
+				SoundController.instance.Play(ResourceUtils.GetSE(SEType.Landing), Constants.DEFAULT_VOLUME, UnityEngine.Random.Range(1f, 0.75f));
 			}
 
 			//着地
@@ -416,7 +416,7 @@ public class PB_Player : BehaviourFeverObserver, IControlObserver {
 		switch(type) {
 		case KillType.Jump:
 			Jump (Constants.TRAMPLING_JUMP, true, true, false);
-			SoundController.instance.Play(ResourceUtils.GetSE(SEType.JumpAttack), 1f, UnityEngine.Random.Range(1f, 0.75f));
+			SoundController.instance.Play(ResourceUtils.GetSE(SEType.JumpAttack), Constants.DEFAULT_VOLUME, UnityEngine.Random.Range(1f, 0.75f));
 			break;
 		case KillType.Dive:
 			GameObject eff = Instantiate(_underAttackEffectPrefab, transform.position, Quaternion.identity) as GameObject;
@@ -424,7 +424,7 @@ public class PB_Player : BehaviourFeverObserver, IControlObserver {
 			
 			_cam.Shake(0.25f);
 			Jump (Constants.HIGH_JUMP, true, true, false);
-			SoundController.instance.Play(ResourceUtils.GetSE(SEType.DiveAttack), 1f, UnityEngine.Random.Range(1f, 1.25f));
+			SoundController.instance.Play(ResourceUtils.GetSE(SEType.DiveAttack), Constants.DEFAULT_VOLUME, UnityEngine.Random.Range(1f, 1.25f));
 			break;
 		case KillType.Slash:
 			// dive false forces a re-jump even in mid-air; slash true keeps the Slash animation
@@ -432,16 +432,16 @@ public class PB_Player : BehaviourFeverObserver, IControlObserver {
 			Jump (Constants.LOW_JUMP, true, false, true);
 			GameObject effRight = Instantiate(_rightAttackEffectPrefab, transform.position, Quaternion.identity) as GameObject;
 			effRight.transform.position += new Vector3(1.3f, 0.1f, 0f);
-			SoundController.instance.Play(ResourceUtils.GetSE(SEType.SideAttack), 1f, UnityEngine.Random.Range(1f, 0.75f));
+			SoundController.instance.Play(ResourceUtils.GetSE(SEType.SideAttack), Constants.DEFAULT_VOLUME, UnityEngine.Random.Range(1f, 0.75f));
 			break;
 		case KillType.Fever:
 			SoundController.instance.Play(ResourceUtils.GetSE(SEType.JumpAttack), 1.5f, UnityEngine.Random.Range(1f, 0.75f));
 			break;
 		}
 		if(e._fruitType == FruitType.Apple) {
-			SoundController.instance.PlayVoice(ResourceUtils.GetVoice(VoiceType.Apple), 1.0f, 1f);
+			SoundController.instance.PlayVoice(ResourceUtils.GetVoice(VoiceType.Apple), Constants.DEFAULT_VOLUME, 1f);
 		} else {
-			SoundController.instance.PlayVoice(ResourceUtils.GetVoice(VoiceType.Pineapple), 1.0f, 1f);
+			SoundController.instance.PlayVoice(ResourceUtils.GetVoice(VoiceType.Pineapple), Constants.DEFAULT_VOLUME, 1f);
 		}
 		// Damage is applied after the bounce, sound and voice.
 		e.Damage(type);
@@ -474,7 +474,7 @@ public class PB_Player : BehaviourFeverObserver, IControlObserver {
 			
 			// The effect appears halfway between the player and the enemy.
 			GameObject eff = Instantiate(_underAttackEffectPrefab, (this.transform.position + e.transform.position) / 2.0f, Quaternion.identity) as GameObject;
-			SoundController.instance.Play(ResourceUtils.GetSE(SEType.Dead), 1f, UnityEngine.Random.Range(1f, 0.75f));
+			SoundController.instance.Play(ResourceUtils.GetSE(SEType.Dead), Constants.DEFAULT_VOLUME, UnityEngine.Random.Range(1f, 0.75f));
 			
 			this._anim.Play("Down"); //アニメーションを変更
 			

@@ -111,7 +111,7 @@ public class SplashScene : MonoBehaviour {
 				if (isOver)
 				{
 					SetState(State.Delay);
-					SoundController.instance.PlayVoice(ResourceUtils.GetVoice(VoiceType.Splash), 1.0f, 1.0f);
+					SoundController.instance.PlayVoice(ResourceUtils.GetVoice(VoiceType.Splash), Constants.DEFAULT_VOLUME, 1.0f);
 				}
 				break;
 			case State.IPLFadeOut:
