@@ -14,7 +14,7 @@ public class BasePosition : MonoBehaviour {
 		float widthRate = (float)Screen.width / (float)Screen.height;
 		float expansionRate = widthRate / standardRate;
 		float standardPosY = 700.0f;
-		float posY = ((standardPosY * expansionRate) - 700.0f) / 100.0f;
+		float posY = ((standardPosY * expansionRate) - standardPosY) / Constants.PIXEL_PER_UNIT;
 		transform.position = new Vector3 ( 0f , posY );
 	}
 }

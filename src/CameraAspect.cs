@@ -8,7 +8,7 @@ public class CameraAspect : MonoBehaviour {
     private float screenHeight;
     private float defaultWidth = 640f;
     private float defaultHeight = 1136f;
-    private float pixelPerUnit = 100f;
+    private float pixelPerUnit = Constants.PIXEL_PER_UNIT;
 
 	private void Awake() {
         cam = GetComponent<Camera>();

@@ -30,11 +30,11 @@ public class ScrollBg : MonoBehaviour {
         this.transform.localPosition += Vector3.left * Time.deltaTime;
 
         float length = _spriteRenderer.bounds.size.x;
-        // Once a sprite has moved a full width past the origin, it jumps forward two widths, which
-        // assumes two tiles with index 0 and 1.
+        // Once a sprite has moved a full width past the origin, it jumps forward BG_SPRITE_COUNT
+        // widths, one for each tile (index 0 and 1).
         if (this.transform.localPosition.x < -length) 
         {
-            this.transform.localPosition += Vector3.right * length * 2;
+            this.transform.localPosition += Vector3.right * length * Constants.BG_SPRITE_COUNT;
         }
 	}
 
