@@ -225,9 +225,7 @@ public class DebugManager : MonoBehaviour
 
     public void OnChangeSpawnValue(InputField val)
     {
-        // The cast keeps before and after as floats, so the unchanged check compares like with
-        // like.
-        var before = (float)PB_Spawner.instance._enemyDelay;
+        var before = PB_Spawner.instance._enemyDelay;
         var after = before;
         if (float.TryParse(val.text, out after))
         {

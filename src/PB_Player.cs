@@ -419,7 +419,7 @@ public class PB_Player : BehaviourFeverObserver, IControlObserver {
 			SoundController.instance.Play(ResourceUtils.GetSE(SEType.JumpAttack), Constants.DEFAULT_VOLUME, UnityEngine.Random.Range(1f, 0.75f));
 			break;
 		case KillType.Dive:
-			GameObject eff = Instantiate(_underAttackEffectPrefab, transform.position, Quaternion.identity) as GameObject;
+			GameObject eff = Instantiate(_underAttackEffectPrefab, transform.position, Quaternion.identity);
 			eff.transform.position += new Vector3(0f, -0.5f, 0f);
 			
 			_cam.Shake(0.25f);
@@ -430,7 +430,7 @@ public class PB_Player : BehaviourFeverObserver, IControlObserver {
 			// dive false forces a re-jump even in mid-air; slash true keeps the Slash animation
 			// playing.
 			Jump (Constants.LOW_JUMP, true, false, true);
-			GameObject effRight = Instantiate(_rightAttackEffectPrefab, transform.position, Quaternion.identity) as GameObject;
+			GameObject effRight = Instantiate(_rightAttackEffectPrefab, transform.position, Quaternion.identity);
 			effRight.transform.position += new Vector3(1.3f, 0.1f, 0f);
 			SoundController.instance.Play(ResourceUtils.GetSE(SEType.SideAttack), Constants.DEFAULT_VOLUME, UnityEngine.Random.Range(1f, 0.75f));
 			break;
@@ -473,7 +473,7 @@ public class PB_Player : BehaviourFeverObserver, IControlObserver {
 			_alive = false;
 			
 			// The effect appears halfway between the player and the enemy.
-			GameObject eff = Instantiate(_underAttackEffectPrefab, (this.transform.position + e.transform.position) / 2.0f, Quaternion.identity) as GameObject;
+			Instantiate(_underAttackEffectPrefab, (this.transform.position + e.transform.position) / 2.0f, Quaternion.identity);
 			SoundController.instance.Play(ResourceUtils.GetSE(SEType.Dead), Constants.DEFAULT_VOLUME, UnityEngine.Random.Range(1f, 0.75f));
 			
 			this._anim.Play("Down"); //アニメーションを変更
