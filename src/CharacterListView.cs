@@ -51,10 +51,10 @@ public class CharacterListView : MonoBehaviour {
         for (var i = 0; i < Constants.TOTAL_CHARACTERS_COUNT; i++){
             var icon = Instantiate(_characterIconPrefab, _grid.position, Quaternion.identity);
             icon.transform.SetParent(_grid, false);
-            var index = icon.GetComponent<CharacterIcon>();
-            index.SetIndex(i);
-            index.onClickIcon = OnClickCharaIcon;
-            _characterIcons.Add(index);
+            var characterIcon = icon.GetComponent<CharacterIcon>();
+            characterIcon.SetIndex(i);
+            characterIcon.onClickIcon = OnClickCharaIcon;
+            _characterIcons.Add(characterIcon);
         }
 
         UpdateView();

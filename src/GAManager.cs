@@ -10,10 +10,10 @@ public class GAManager : MonoBehaviour {
             if (instance == null) {
                 var gobj = new GameObject();
                 gobj.AddComponent<DontDestroyOnLoadObject>();
-                var child = gobj.AddComponent<GAManager>();
+                var manager = gobj.AddComponent<GAManager>();
                 gobj.name = "GAManager";
 
-                return child;
+                return manager;
             }
 
             return instance;
